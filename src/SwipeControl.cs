@@ -1,0 +1,64 @@
+using UnityEngine;
+
+/// <summary>
+/// Turns horizontal touch swipes into a decaying force moving this object, clamped to x between -15
+/// and 15.
+/// </summary>
+public class SwipeControl : MonoBehaviour {
+
+	Vector2 touchStart = new Vector2();
+	Vector2 Force = new Vector2();
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+		int fingerCount = 0;
+		foreach (Touch touch in Input.touches) {
+			if(touch.phase == TouchPhase.Began)
+			{
+				touchStart = touch.position;
+			}
+			if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled) {
+				fingerCount++;
+				
+				// Only the first active finger moving adds force, once per frame of movement, so
+				// holding a swipe keeps accelerating.
+				if((fingerCount == 1 && touch.phase ==TouchPhase.Moved) || touch.phase == TouchPhase.Ended)
+				{
+					Vector2 temp = (touchStart-touch.position).normalized;
+					// A dot product above 0.8 keeps swipes within about 37 degrees of horizontal;
+					// under 20 pixels is ignored.
+					if(Vector2.Dot(temp, Vector2.right)>0.8f && Vector2.Distance(touchStart, touch.position)>20f)
+					{
+						Force += Vector2.right*Vector2.Distance(touchStart, touch.position);
+					}
+					if(Vector2.Dot(temp, -Vector2.right)>0.8f && Vector2.Distance(touchStart, touch.position)>20f)
+					{
+						Force += -Vector2.right*Vector2.Distance(touchStart, touch.position);
+					}
+				}
+			}
+		}
+		
+		if(Force != Vector2.zero)
+		{
+			float temp = (transform.position+new Vector3(Force.x, Force.y)*Time.deltaTime).x;
+			// At the limit the object snaps to the edge and the force is kept rather than decayed.
+			if(temp > 15 || temp < -15)
+			{
+				transform.position = new Vector3(temp > 0? 15:-15, 0);
+			}
+			else{
+				transform.Translate(Force*Time.deltaTime);
+				
+				// Decays force by the frame's share of a second, so it falls off at roughly the
+				// same rate regardless of frame rate.
+				Force *= 1-Time.deltaTime;
+			}
+		}
+	}
+}
