@@ -60,6 +60,7 @@ public class Vehicle_Selector : MonoBehaviour {
 		Upgrades[0].onMouseClick += EngineUpgrade;
 		Upgrades[1].onMouseClick += FuelUpgrade;
 		Upgrades[2].onMouseClick += HandlingUpgrade;
+		CashButton.onMouseClick += CashButton_onMouseClick;
 		
 		IAPCash = new float[5];
 		// IAPCash and PriceText are parallel by index; the last entry is ad removal and grants no
@@ -145,7 +146,8 @@ public class Vehicle_Selector : MonoBehaviour {
 	
 	void CashButton_onMouseClick()
 	{
-
+		Buying = 4;
+		Menu_Controller.Enabled = false;
 	}
 	
 	void Vehicle_Selector_onMouseClick()
