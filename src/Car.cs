@@ -6,7 +6,7 @@ public class Car : MonoBehaviour
 	float MaxSpeed;
 	public bool hitByPlayer = false;
 	bool Dead;
-	Trail[] _TR;
+	TrailRenderer[] _TR;
 	Transform Warning;
 	AudioSource Tires;
 	float HornTimer = 0.0f;
