@@ -11,7 +11,7 @@ using Xunit;
 /// </summary>
 public abstract class Play : IDisposable
 {
-	protected StringWriter Printed;
+	protected StringWriter Printed = new StringWriter();
 	protected string Prefs = Path.GetTempFileName();
 
 	/// <summary>
