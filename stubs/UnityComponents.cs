@@ -77,7 +77,6 @@ namespace UnityEngine
 
 		public void SetBool(string name, bool value) { (parameters = parameters ?? new Dictionary<string, bool>())[name] = value; }
 		public void SetTrigger(string name) { SetBool(name, true); }
-		public bool GetBool(string name) { bool v; return parameters != null && parameters.TryGetValue(name, out v) && v; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { state = state }; }
 
 		internal override void Tick()
@@ -153,12 +152,11 @@ namespace UnityEngine
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
-		public float mass = 1;
 		public float drag;
 
 		public void AddForce(Vector2 force, ForceMode2D mode)
 		{
-			velocity += force / mass * (mode == ForceMode2D.Impulse ? 1 : Time.deltaTime);
+			velocity += force * (mode == ForceMode2D.Impulse ? 1 : Time.deltaTime);
 		}
 
 		internal override void Tick()
