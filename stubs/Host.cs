@@ -68,7 +68,6 @@ namespace UnityEngine
 		/// </summary>
 		public static void Load(int index)
 		{
-			List<Component> kept = new List<Component>();
 			foreach (GameObject go in objects)
 			{
 				if (!go.prefab && !go.transform.Root.gameObject.keep)
@@ -77,7 +76,7 @@ namespace UnityEngine
 				}
 			}
 			RemoveDestroyed();
-			kept.AddRange(components);
+			List<Component> kept = new List<Component>(components);
 			level = index;
 			Print("scene: " + sceneNames[index]);
 			defer++;
