@@ -222,13 +222,14 @@ namespace UnityEngine
 		internal static void Step()
 		{
 			List<Collider2D> all = Active();
+			Rigidbody2D[] bodies = all.ConvertAll(c => c.GetComponent<Rigidbody2D>()).ToArray();
 			HashSet<Tuple<Collider2D, Collider2D>> now = new HashSet<Tuple<Collider2D, Collider2D>>();
 			for (int i = 0; i < all.Count; i++)
 			{
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider2D a = all[i], b = all[j];
-					Rigidbody2D ra = a.GetComponent<Rigidbody2D>(), rb = b.GetComponent<Rigidbody2D>();
+					Rigidbody2D ra = bodies[i], rb = bodies[j];
 					bool checkedPair = (ra != null && rb != null) || (a.isTrigger && rb != null) || (b.isTrigger && ra != null);
 					if (!checkedPair || a.gameObject == b.gameObject || !Overlap(a.Area, b.Area))
 					{
