@@ -67,6 +67,7 @@ public class Game_Control : MonoBehaviour {
         Timer = 3;
         ComboCount = 0;
         ComboTimer = 0;
+        Bonus = 0;
         Distance = 0;
         Speed = 0.05f;
         // The road's max is a tenth of the player's, so 7 becomes 0.7.

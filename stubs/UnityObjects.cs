@@ -113,7 +113,7 @@ namespace UnityEngine
 
 		internal bool Dying
 		{
-			get { return pendingDestroy || (transform.parent != null && transform.parent.gameObject.Dying); }
+			get { return pendingDestroy || ((object)transform.parent != null && transform.parent.gameObject.Dying); }
 		}
 
 		/// <summary>

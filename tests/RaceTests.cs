@@ -174,7 +174,7 @@ public class RaceTests : Play
 	public void PauseResumesRestartsAndGoesBack()
 	{
 		QuietRace("int FirstTime 1");
-		Do("click Pause");
+		Do("wait 3", "click Pause");
 		Assert.True(Game_Control.Paused && Time.timeScale < 0.001f);
 		Assert.NotNull(Host.Find("Play sign"));
 		Do("key Escape");
@@ -184,6 +184,8 @@ public class RaceTests : Play
 		Do("focus on", "click Pause", "click Pause restart");
 		Assert.Equal(2, Printed.ToString().Split("scene: Main").Length - 1);
 		Assert.False(Game_Control.Paused);
+		Do("wait 0.1");
+		Assert.Equal(string.Empty, Find<TypogenicText>("Bonus").Text);
 		Do("wait 1", "click Pause", "click Pause back", "wait 1");
 		Assert.Equal("Menu", Host.SceneName);
 		Assert.Equal(-12, Host.Find("Menu").transform.position.y);
@@ -205,6 +207,7 @@ public class RaceTests : Play
 		Assert.True(Game_Control.Paused);
 		Do("click 200 300", "wait 0.1");
 		Assert.Null(Host.Find("Help"));
+		Assert.Null(Host.Find("Help text"));
 		Assert.Equal(1, PlayerPrefs.GetInt("FirstTime"));
 		Application.LoadLevel(1);
 		Do("wait 0.1");
