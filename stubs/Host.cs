@@ -116,7 +116,7 @@ namespace UnityEngine
 			}
 			foreach (Component c in components.ToArray())
 			{
-				if (c.gameObject.activeInHierarchy && !c.gameObject.destroyed)
+				if (c.gameObject.activeInHierarchy)
 				{
 					c.Tick();
 				}
@@ -184,7 +184,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in objects)
 			{
-				if (!go.prefab && !go.destroyed && go.name == name && go.activeInHierarchy)
+				if (!go.prefab && go.name == name && go.activeInHierarchy)
 				{
 					return go;
 				}
@@ -194,7 +194,7 @@ namespace UnityEngine
 
 		public static GameObject[] Scene
 		{
-			get { return objects.FindAll(go => !go.prefab && !go.destroyed).ToArray(); }
+			get { return objects.FindAll(go => !go.prefab).ToArray(); }
 		}
 
 		public static string SceneName { get { return sceneNames[level]; } }
@@ -231,7 +231,7 @@ namespace UnityEngine
 
 		static bool Live(MonoBehaviour mb)
 		{
-			return mb.enabled && !mb.gameObject.destroyed && !mb.gameObject.Dying && mb.gameObject.activeInHierarchy;
+			return mb.enabled && !mb.gameObject.Dying && mb.gameObject.activeInHierarchy;
 		}
 
 		static void RemoveDestroyed()

@@ -195,7 +195,7 @@ namespace UnityEngine
 			List<Collider2D> list = new List<Collider2D>();
 			foreach (Component c in Host.components)
 			{
-				if (c is Collider2D col && col.enabled && col.gameObject.activeInHierarchy && !col.gameObject.destroyed)
+				if (c is Collider2D col && col.enabled && col.gameObject.activeInHierarchy)
 				{
 					list.Add(col);
 				}
@@ -254,10 +254,6 @@ namespace UnityEngine
 
 		static void Enter(Collider2D self, Collider2D other, Rigidbody2D otherBody)
 		{
-			if (self.gameObject.destroyed || other.gameObject.destroyed)
-			{
-				return;
-			}
 			if (self.isTrigger || other.isTrigger)
 			{
 				Host.SendTo(self.gameObject, "OnTriggerEnter2D", other);

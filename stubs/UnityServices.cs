@@ -108,7 +108,7 @@ namespace UnityEngine
 			{
 				foreach (Component c in Host.components)
 				{
-					if (c is Camera cam && cam.gameObject.activeInHierarchy && !cam.gameObject.destroyed)
+					if (c is Camera cam && cam.gameObject.activeInHierarchy)
 					{
 						return cam;
 					}
