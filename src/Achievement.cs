@@ -59,9 +59,9 @@ public class Achievement_Controller : MonoBehaviour
     {
         for (int i = 0; i < AchievementList.Length; i++)
         {
-            // With all = false, only non-incrementable (per-run) achievements are cleared, and
-            // incrementable ones keep accumulating.
-            if (all || !AchievementList[i].Incrementable)
+            // With all = false, only unfinished non-incrementable (per-run) achievements are
+            // cleared, and incrementable ones keep accumulating.
+            if (all || (!AchievementList[i].Incrementable && AchievementList[i].Progress < AchievementList[i].DestProgress))
             {
                 AchievementList[i].Progress = 0;
             }

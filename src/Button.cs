@@ -23,13 +23,14 @@ public class Button : MonoBehaviour
 
 	void OnMouseUp()
 	{
-		// A click needs the press to have started here. Leaving the collider clears Pressed and
-		// cancels the click.
+		// A click needs the press to have started here. Leaving the collider or releasing clears
+		// Pressed, so a later press must count again.
 		if (onMouseClick != null && GUIUtility.hotControl == 0 && Menu_Controller.Enabled && Pressed)
 		{
 			Global_Controller.Sounds.PlayButton();
 			onMouseClick();
 		}
+		Pressed = false;
 	}
 
 	void OnMouseExit()

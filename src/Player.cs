@@ -199,7 +199,7 @@ public class Player : MonoBehaviour
                         if ((transform.position.y > -8.8f && Input.acceleration.y - Global_Controller.Calibration.y < 0)
                             || (transform.position.y < 0 && Input.acceleration.y - Global_Controller.Calibration.y > 0))
                         {
-                            transform.Translate(0, Mathf.Clamp(curAc.y * 1.5f, -2, 2) * 2 * x, 0);
+                            transform.Translate(0, Mathf.Clamp((curAc.y - Global_Controller.Calibration.y) * 1.5f, -2, 2) * 2 * x, 0);
                         }
                     }
                     else
@@ -231,20 +231,20 @@ public class Player : MonoBehaviour
 
                         if (Input.GetKey(KeyCode.A))
                         {
-                            Movement += 1;
+                            Movement |= 1;
                         }
                         else if (Input.GetKey(KeyCode.D))
                         {
-                            Movement += 2;
+                            Movement |= 2;
                         }
 
                         if (Input.GetKey(KeyCode.W))
                         {
-                            Movement += 4;
+                            Movement |= 4;
                         }
                         else if (Input.GetKey(KeyCode.S))
                         {
-                            Movement += 8;
+                            Movement |= 8;
                         }
                     }
 

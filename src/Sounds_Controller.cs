@@ -68,11 +68,8 @@ public class Sounds_Controller : MonoBehaviour
 	/// </summary>
     public void PlayScreech()
     {
-		// Halves the volume for this one shot and then restores it. The restore relies on
-		// PlayOneShot taking the volume at the call.
-		GetComponent<AudioSource>().volume *= 0.5f;
-        GetComponent<AudioSource>().PlayOneShot(Screech[Random.Range(0, Screech.Length)]);
-		GetComponent<AudioSource>().volume *= 2;
+		// Half the volume for this one shot only.
+        GetComponent<AudioSource>().PlayOneShot(Screech[Random.Range(0, Screech.Length)], 0.5f);
     }
 	/// <summary>
 	/// Plays the buy sound.

@@ -47,10 +47,11 @@ public class SwipeControl : MonoBehaviour {
 		if(Force != Vector2.zero)
 		{
 			float temp = (transform.position+new Vector3(Force.x, Force.y)*Time.deltaTime).x;
-			// At the limit the object snaps to the edge and the force is kept rather than decayed.
+			// At the limit the object snaps to the edge and the force is spent.
 			if(temp > 15 || temp < -15)
 			{
 				transform.position = new Vector3(temp > 0? 15:-15, 0);
+				Force = Vector2.zero;
 			}
 			else{
 				transform.Translate(Force*Time.deltaTime);

@@ -133,7 +133,7 @@ namespace UnityEngine
 
 		public void Stop() { left = 0; }
 
-		public void PlayOneShot(AudioClip shot) { Host.Print("sound: " + shot.name + " at volume " + volume); }
+		public void PlayOneShot(AudioClip shot, float volumeScale = 1) { Host.Print("sound: " + shot.name + " at volume " + volume * volumeScale); }
 
 		internal override void Tick()
 		{

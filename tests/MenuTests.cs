@@ -160,7 +160,7 @@ public class MenuTests : Play
 	[Fact]
 	public void AchievementsCapResetAndPersist()
 	{
-		Start("float Achievement0 4", "float Achievement3 1", "float Achievement7 15");
+		Start("float Achievement0 4", "float Achievement3 1", "float Achievement7 15", "float Achievement8 5");
 		Achievement_Controller.Progress(0, 3);
 		Achievement_Controller.Progress(1, 80);
 		Achievement_Controller.Reset(3);
@@ -174,7 +174,8 @@ public class MenuTests : Play
 		Achievement_Controller.Reset(false);
 		Do("quit");
 		Assert.Equal(7, PlayerPrefs.GetFloat("Achievement0"));
-		Assert.Equal(0, PlayerPrefs.GetFloat("Achievement7"));
+		Assert.Equal(15, PlayerPrefs.GetFloat("Achievement7"));
+		Assert.Equal(0, PlayerPrefs.GetFloat("Achievement8"));
 	}
 
 	[Fact]
@@ -202,5 +203,7 @@ public class MenuTests : Play
 		Assert.Equal(15, clouds.position.x);
 		Do("swipe 100 400 400 400", "wait 1");
 		Assert.Equal(-15, Host.Find("Clouds").transform.position.x);
+		Do("swipe 300 400 278 400", "wait 1");
+		Assert.True(Host.Find("Clouds").transform.position.x > -15);
 	}
 }

@@ -89,10 +89,12 @@ public class RaceTests : Play
 		Assert.True(Player.position.x > x);
 		Do("hold D 3");
 		Assert.False(Game_Control.Alive);
-		QuietRace("int FirstTime 1", "int Gyroscope 1");
+		Start("int FirstTime 1", "int Gyroscope 1");
+		Do("click Single player", "wait 1", "tilt 0 -0.5", "click Vehicle 0", "wait 3.1", "tilt 0.5 -0.3");
 		x = Player.position.x;
-		Do("tilt 0.5 0", "wait 0.5");
-		Assert.True(Player.position.x > x);
+		float y = Player.position.y;
+		Do("wait 0.5");
+		Assert.True(Player.position.x > x && Player.position.y > y);
 	}
 
 	[Fact]
