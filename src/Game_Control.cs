@@ -139,9 +139,9 @@ public class Game_Control : MonoBehaviour {
 
         // Capping at 160 keeps the time factor from falling further. That factor is about 2.61 at
         // 10 s and 0.93 at 160 s.
-        TimePassed = (Mathf.Min(TimePassed, 160));
+        TimePassed = Mathf.Min(TimePassed, 160);
 
-        NextSpawnTime = (Time.time + Random.Range(0.15f, 0.2f) * (Mathf.Abs(1.5f - Speed / 3)) * Difficulty * (Mathf.Log((1f/TimePassed) * 50) / (TimePassed) * 10 + 1));
+        NextSpawnTime = Time.time + Random.Range(0.15f, 0.2f) * Mathf.Abs(1.5f - Speed / 3) * Difficulty * (Mathf.Log(1f / TimePassed * 50) / TimePassed * 10 + 1);
     }
 
     /// <summary>
@@ -293,7 +293,7 @@ public class Game_Control : MonoBehaviour {
                     }
                     else
                     {
-                        _Summary.Show(_Player.CurrentFuel > 0 ? true : false, Points, BestCombo, Distance);
+                        _Summary.Show(_Player.CurrentFuel > 0, Points, BestCombo, Distance);
                         GameAnalyticsSDK.GameAnalytics.NewDesignEvent("Score:" + Vehicle_Controller.GetVehicleData(Global_Controller.Player_Car).Name, Points);
                         GameAnalyticsSDK.GameAnalytics.NewDesignEvent("Combo:" + Vehicle_Controller.GetVehicleData(Global_Controller.Player_Car).Name, BestCombo);
                         Finish = true;

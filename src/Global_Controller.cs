@@ -11,14 +11,14 @@ using GameAnalyticsSDK;
 		/// by it.
 		/// </summary>
 		public static float M = 2.43f;
-		public static Vector3 Calibration = new Vector3();
-        public static int Player_Car = new int();
-        public static float Cash = new float();
+		public static Vector3 Calibration;
+        public static int Player_Car;
+        public static float Cash;
         public static bool Ads;
-        public static float MusicVolume = new float();
-        public static float SoundVolume = new float();
-        public static bool Vibrations = new bool();
-        public static bool Gyroscope = new bool();
+        public static float MusicVolume;
+        public static float SoundVolume;
+        public static bool Vibrations;
+        public static bool Gyroscope;
         public static bool GUIDisabled = false;
 		public static Game_Control Game_Controller;
         public static bool Instance { get; set; }
@@ -42,8 +42,8 @@ using GameAnalyticsSDK;
                 MusicVolume = PlayerPrefs.GetFloat("MusicVolume", 0.7f);
                 SoundVolume = PlayerPrefs.GetFloat("SoundVolume", 0.7f);
                 Cash = PlayerPrefs.GetFloat("Cash");
-                Vibrations = PlayerPrefs.GetInt("Vibrations") == 1 ? true : false;
-                Gyroscope = PlayerPrefs.GetInt("Gyroscope") == 1 ? true : false;
+                Vibrations = PlayerPrefs.GetInt("Vibrations") == 1;
+                Gyroscope = PlayerPrefs.GetInt("Gyroscope") == 1;
 				Sounds = GetComponent<Sounds_Controller>();
 				Sounds.SetMusicVolume (MusicVolume);
 				Sounds.SetSoundVolume (SoundVolume);

@@ -52,11 +52,11 @@ public class Player : MonoBehaviour
 			inControl = 0.4f;
 
             // The road slows by 4*deltaTime but never drops below 0.2.
-            float slowSpeed = (Time.deltaTime * (4));
+            float slowSpeed = Time.deltaTime * 4;
 
-            if (Game_Control.Speed - (slowSpeed) > 0.2f)
+            if (Game_Control.Speed - slowSpeed > 0.2f)
             {
-                Game_Control.Speed -= (slowSpeed);
+                Game_Control.Speed -= slowSpeed;
             }
 			// Death needs a speed gap over 0.3 and contact within 1 unit sideways. Side contacts
 			// only push.
@@ -140,7 +140,7 @@ public class Player : MonoBehaviour
                 Game_Control.NoCollision = true;
             }
             // Pitch is a sawtooth in Speed: Speed 0.3 with MaxSpeed 0.7 gives 1.2*0.28/0.7 = 0.48.
-            Engine.pitch = (1.2f) * ((0.2f + Game_Control.Speed % 0.22f) / Game_Control.MaxSpeed);
+            Engine.pitch = 1.2f * ((0.2f + Game_Control.Speed % 0.22f) / Game_Control.MaxSpeed);
             Movement = 0;
             if (inControl > 0)
             {

@@ -107,7 +107,7 @@ public class Sounds_Controller : MonoBehaviour
 			Ambient.clip = MusicLoop[music];
             // Odd indices loop. Even ones play once, so Global_Controller's Update moves on to the
             // next index when they end.
-            Ambient.loop = music%2 == 1 ? true : false;
+            Ambient.loop = music%2 == 1;
 			Ambient.Play ();
 		}
 	}

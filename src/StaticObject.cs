@@ -15,7 +15,7 @@ public class StaticObject : MonoBehaviour
     {
         Available = true;
 	    // True only until the tutorial step below writes FirstTime = 1.
-	    first = PlayerPrefs.GetInt("FirstTime", 0) == 0 ? true : false;
+	    first = PlayerPrefs.GetInt("FirstTime", 0) == 0;
 	}
 
     public void Respawn()

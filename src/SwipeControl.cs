@@ -6,8 +6,8 @@ using UnityEngine;
 /// </summary>
 public class SwipeControl : MonoBehaviour {
 
-	Vector2 touchStart = new Vector2();
-	Vector2 Force = new Vector2();
+	Vector2 touchStart;
+	Vector2 Force;
 	// Use this for initialization
 	void Start () {
 		

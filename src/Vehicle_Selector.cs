@@ -118,7 +118,7 @@ public class Vehicle_Selector : MonoBehaviour {
 					{
 						// Offsets the vehicle index by 5 so purchases never collide with upgrade
 						// codes 1 to 4.
-						Buying = (int)(5+Car);
+						Buying = 5+Car;
 						Menu_Controller.Enabled = false;					
 					}
 				}
