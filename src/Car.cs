@@ -20,14 +20,14 @@ public class Car : MonoBehaviour
 		Warning = null;
 		Dead = false;
 
-		// awp is the distance from x 6 in 1.75-wide lanes. Spawn x 6.15 gives 0.09, so Speed is
+		// lanesFromRight is the distance from x 6 in 1.75-wide lanes. Spawn x 6.15 gives 0.09, so Speed is
 		// 0.8/7.91*2.007, about 0.20.
-		float awp = Mathf.Abs(6.0f - transform.position.x) / 1.75f;
-		Speed = 0.8f / (8-awp)*(2+awp/12);
+		float lanesFromRight = Mathf.Abs(6.0f - transform.position.x) / 1.75f;
+		Speed = 0.8f / (8-lanesFromRight)*(2+lanesFromRight/12);
 
 		// Only the leftmost spawn lanes pass 5: x -4.17 gives 5.8, while x -2.45 gives 4.8. Those
 		// cars start 33 lower and turned around.
-		if(awp > 5)
+		if(lanesFromRight > 5)
 		{
 			transform.Translate(0, -33, 0);
 			transform.Rotate(0, 0, 180);

@@ -21,8 +21,8 @@ public class Dashboard : MonoBehaviour
 		Objects = GetComponentsInChildren<Transform>();
 		Texts = GetComponentsInChildren<TextMesh>();
 		// Anchors the dashboard to the screen's top-left corner in world space.
-		Vector3 it = Camera.main.ScreenToWorldPoint(new Vector3(0,Screen.height,0));
-		transform.position = new Vector3(it.x, it.y, -9);
+		Vector3 corner = Camera.main.ScreenToWorldPoint(new Vector3(0,Screen.height,0));
+		transform.position = new Vector3(corner.x, corner.y, -9);
 		Changed = false;
 	}
 

@@ -11,10 +11,10 @@ public class Explosion_Controller : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Car is only a position. The prefab is spawned there unrotated.
+	/// The prefab is spawned at position, unrotated.
 	/// </summary>
-	public void Explode(Vector3 Car)
+	public void Explode(Vector3 position)
 	{
-		Instantiate(Explosion, Car, Quaternion.identity);
+		Instantiate(Explosion, position, Quaternion.identity);
 	}
 }

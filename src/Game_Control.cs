@@ -178,9 +178,9 @@ public class Game_Control : MonoBehaviour {
         }
     }
 
-    public void Explode(Vector3 Car)
+    public void Explode(Vector3 position)
     {
-        Explosions.Explode(Car);
+        Explosions.Explode(position);
     }
 
     void OnGUI()

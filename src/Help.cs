@@ -17,9 +17,9 @@ public class Help : MonoBehaviour {
             Destroy(gameObject);
 	    }
 		Text = GetComponentInChildren<TextMesh>();
-	    Vector3 temp = Camera.main.ScreenToWorldPoint(new Vector3(0, Screen.height, 0));
+	    Vector3 corner = Camera.main.ScreenToWorldPoint(new Vector3(0, Screen.height, 0));
 		// Places the arrow relative to the top-left screen corner, in world units.
-		Arrow.transform.position = new Vector3(temp.x + 4.7f, temp.y - 5, -6.1f);
+		Arrow.transform.position = new Vector3(corner.x + 4.7f, corner.y - 5, -6.1f);
         Debug.Log(Arrow.transform.position);
 	    Arrow.gameObject.SetActive(false);
 

@@ -47,7 +47,7 @@ public class Menu_Controller : MonoBehaviour
 		Global_Controller.Sounds.PlayMusic (2);
         foreach (Button b in BackButtons)
         {
-            b.onMouseClick += b_onMouseClick;
+            b.onMouseClick += BackButton_onMouseClick;
         }
     }
 
@@ -69,7 +69,7 @@ public class Menu_Controller : MonoBehaviour
 		AppsData.GoToLikeSite (Games.goblin_racer);
 	}
 
-	void b_onMouseClick()
+	void BackButton_onMouseClick()
     {
         _MenuState = MenuState.Main;
     }

@@ -12,7 +12,7 @@ public class Player : MonoBehaviour
 	public float Against = 0;
 	public float CurrentFuel;
 	int Movement;
-	float inControl;
+	float outOfControl;
 	Animator _Animator;
 	AudioSource Engine;
 	ParticleSystem PS;
@@ -49,7 +49,7 @@ public class Player : MonoBehaviour
 			GetComponent<Rigidbody2D>().AddForce(vel, ForceMode2D.Impulse);
 			coll.rigidbody.AddForce(-vel, ForceMode2D.Impulse);
 			// Steering is off for 0.4 s, and trails show while this counts down.
-			inControl = 0.4f;
+			outOfControl = 0.4f;
 
             // The road slows by 4*deltaTime but never drops below 0.2.
             float slowSpeed = Time.deltaTime * 4;
@@ -142,9 +142,9 @@ public class Player : MonoBehaviour
             // Pitch is a sawtooth in Speed: Speed 0.3 with MaxSpeed 0.7 gives 1.2*0.28/0.7 = 0.48.
             Engine.pitch = 1.2f * ((0.2f + Game_Control.Speed % 0.22f) / Game_Control.MaxSpeed);
             Movement = 0;
-            if (inControl > 0)
+            if (outOfControl > 0)
             {
-                inControl -= Time.deltaTime;
+                outOfControl -= Time.deltaTime;
                 foreach (TrailRenderer tr in _TR)
                 {
                     tr.enabled = true;
@@ -155,12 +155,12 @@ public class Player : MonoBehaviour
                 if (Game_Control.Alive)
                 {
                     // The step this frame is scaled by how close road speed is to its max.
-                    float x = (Agility * (Game_Control.Speed / Game_Control.MaxSpeed)) * Time.deltaTime;
+                    float step = Agility * (Game_Control.Speed / Game_Control.MaxSpeed) * Time.deltaTime;
                     foreach (TrailRenderer tr in _TR)
                     {
                         tr.enabled = false;
                     }
-                    inControl = 0;
+                    outOfControl = 0;
                     if (transform.rotation.z != 0)
                     {
                         transform.rotation = Quaternion.LookRotation(Vector3.RotateTowards(transform.rotation.eulerAngles, Vector3.zero, Time.deltaTime, 0));
@@ -170,12 +170,12 @@ public class Player : MonoBehaviour
                     {
                         // Tilt moves the car only while position plus tilt stays within -4.3 to
                         // 4.5.
-                        float NewAcc = transform.position.x + Input.acceleration.x;
+                        float NewX = transform.position.x + Input.acceleration.x;
                         curAc = Input.acceleration;
 
-                        if (NewAcc > -4.3f && NewAcc < 4.5f)
+                        if (NewX > -4.3f && NewX < 4.5f)
                         {
-                            transform.Translate(Mathf.Clamp(curAc.x * 2, -1, 1) * x, 0, 0);
+                            transform.Translate(Mathf.Clamp(curAc.x * 2, -1, 1) * step, 0, 0);
 
                             if (Input.acceleration.x > 0.2f)
                             {
@@ -199,7 +199,7 @@ public class Player : MonoBehaviour
                         if ((transform.position.y > -8.8f && Input.acceleration.y - Global_Controller.Calibration.y < 0)
                             || (transform.position.y < 0 && Input.acceleration.y - Global_Controller.Calibration.y > 0))
                         {
-                            transform.Translate(0, Mathf.Clamp((curAc.y - Global_Controller.Calibration.y) * 1.5f, -2, 2) * 2 * x, 0);
+                            transform.Translate(0, Mathf.Clamp((curAc.y - Global_Controller.Calibration.y) * 1.5f, -2, 2) * 2 * step, 0);
                         }
                     }
                     else
@@ -253,7 +253,7 @@ public class Player : MonoBehaviour
                     {
                         if (transform.position.x > -6)
                         {
-                            transform.Translate(-x, 0, 0);
+                            transform.Translate(-step, 0, 0);
                             _Animator.SetBool("TurnLeft", true);
                             _Animator.SetBool("TurnRight", false);
                         }
@@ -263,7 +263,7 @@ public class Player : MonoBehaviour
                     {
                         if (transform.position.x < 6.4f)
                         {
-                            transform.Translate(x, 0, 0);
+                            transform.Translate(step, 0, 0);
                             _Animator.SetBool("TurnRight", true);
                             _Animator.SetBool("TurnLeft", false);
                         }
@@ -281,14 +281,14 @@ public class Player : MonoBehaviour
                     {
                         if (transform.position.y < 0)
                         {
-                            transform.Translate(0, x, 0);
+                            transform.Translate(0, step, 0);
                         }
                     }
                     else if ((Movement & 8) == 8)
                     {
                         if (transform.position.y > -10)
                         {
-                            transform.Translate(0, -x, 0);
+                            transform.Translate(0, -step, 0);
                         }
                     }
                     // The run ends past x 5.4, although moving right is allowed up to 6.4.

@@ -29,14 +29,14 @@ public class SwipeControl : MonoBehaviour {
 				// holding a swipe keeps accelerating.
 				if((fingerCount == 1 && touch.phase ==TouchPhase.Moved) || touch.phase == TouchPhase.Ended)
 				{
-					Vector2 temp = (touchStart-touch.position).normalized;
+					Vector2 direction = (touchStart-touch.position).normalized;
 					// A dot product above 0.8 keeps swipes within about 37 degrees of horizontal;
 					// under 20 pixels is ignored.
-					if(Vector2.Dot(temp, Vector2.right)>0.8f && Vector2.Distance(touchStart, touch.position)>20f)
+					if(Vector2.Dot(direction, Vector2.right)>0.8f && Vector2.Distance(touchStart, touch.position)>20f)
 					{
 						Force += Vector2.right*Vector2.Distance(touchStart, touch.position);
 					}
-					if(Vector2.Dot(temp, -Vector2.right)>0.8f && Vector2.Distance(touchStart, touch.position)>20f)
+					if(Vector2.Dot(direction, -Vector2.right)>0.8f && Vector2.Distance(touchStart, touch.position)>20f)
 					{
 						Force += -Vector2.right*Vector2.Distance(touchStart, touch.position);
 					}
@@ -46,11 +46,11 @@ public class SwipeControl : MonoBehaviour {
 		
 		if(Force != Vector2.zero)
 		{
-			float temp = (transform.position+new Vector3(Force.x, Force.y)*Time.deltaTime).x;
+			float newX = (transform.position+new Vector3(Force.x, Force.y)*Time.deltaTime).x;
 			// At the limit the object snaps to the edge and the force is spent.
-			if(temp > 15 || temp < -15)
+			if(newX > 15 || newX < -15)
 			{
-				transform.position = new Vector3(temp > 0? 15:-15, 0);
+				transform.position = new Vector3(newX > 0? 15:-15, 0);
 				Force = Vector2.zero;
 			}
 			else{

@@ -129,8 +129,8 @@ public class Vehicle_Selector : MonoBehaviour {
 	void OnMouseDrag()
 	{
 		Vector3 currentMousePosition = Camera.main.ScreenToWorldPoint (Input.mousePosition);
-		float differance = currentMousePosition.x-startMousePosition.x;
-		transform.position = new Vector3(startPosition + differance, transform.position.y, 0);
+		float difference = currentMousePosition.x-startMousePosition.x;
+		transform.position = new Vector3(startPosition + difference, transform.position.y, 0);
 		velocity = currentMousePosition.x - prevMousePosition.x;
 
 		prevMousePosition = currentMousePosition;
@@ -415,12 +415,12 @@ public class Vehicle_Selector : MonoBehaviour {
 						
 						if(transform.position.x%6 != 0)
 						{
-							float difAngle = Mathf.Round(transform.position.x/6)*6 - transform.position.x;
-							if(Mathf.Abs(difAngle) > 0.05f)
+							float gap = Mathf.Round(transform.position.x/6)*6 - transform.position.x;
+							if(Mathf.Abs(gap) > 0.05f)
 							{
 								// Eases a thirtieth of the gap each frame, then snaps once within
 								// 0.05 to stop endless drift.
-								transform.Translate(difAngle/30, 0, 0);
+								transform.Translate(gap/30, 0, 0);
 							}
 							else
 							{

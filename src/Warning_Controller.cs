@@ -6,18 +6,18 @@ using System.Collections.Generic;
 public class Warning_Controller : MonoBehaviour {
     public static List<Warning> Warnings;
     public GameObject _Warning;
-    public static GameObject __Warning;
+    public static GameObject WarningPrefab;
     // Use this for initialization
 	void Start () {
 	    // Static copy, so the static Warn can instantiate the prefab; Warn must not run before
 	    // Start.
-	    __Warning = _Warning;
+	    WarningPrefab = _Warning;
 	    Warnings = new List<Warning>();
 	}
 
     public static void Warn(Car p)
     {
-        Warning w = ((GameObject) Instantiate(__Warning, new Vector3(0, 4, -2), Quaternion.identity)).GetComponent<Warning>();
+        Warning w = ((GameObject) Instantiate(WarningPrefab, new Vector3(0, 4, -2), Quaternion.identity)).GetComponent<Warning>();
         w.Parent = p;
         Warnings.Add(w);
 
