@@ -188,7 +188,7 @@ public class Game_Control : MonoBehaviour {
         if (!Paused)
         {
             // Scales GUI drawn in 414x736 units to the real screen.
-            GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(rx, ry, 1));
+            GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(rx, ry, 1));
 
             if (Timer > 0)
             {

@@ -14,7 +14,7 @@ public class SomethingForController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	
-		SomethingForButton.onMouseClick += new Button.OnMouseClick(OpenSomethingForWindow);
+		SomethingForButton.onMouseClick += OpenSomethingForWindow;
 
 		CheckButtons();
 	}

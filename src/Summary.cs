@@ -21,8 +21,8 @@ public class Summary : MonoBehaviour
 	    gameObject.SetActive(false);
 	    // Buttons[0] goes back to the menu and Buttons[1] restarts, so the inspector order
 	    // matters.
-	    Buttons[0].onMouseClick += new Button.OnMouseClick(Back_onMouseClick);
-	    Buttons[1].onMouseClick += new Button.OnMouseClick(Restart_onMouseClick);
+	    Buttons[0].onMouseClick += Back_onMouseClick;
+	    Buttons[1].onMouseClick += Restart_onMouseClick;
     }
 
     void Restart_onMouseClick()

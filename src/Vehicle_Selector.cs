@@ -88,7 +88,7 @@ public class Vehicle_Selector : MonoBehaviour {
 		
 		// A nonzero hotControl means an IMGUI control owns the press, so the tap must not also
 		// select a vehicle.
-		if(UnityEngine.GUIUtility.hotControl == 0)
+		if(GUIUtility.hotControl == 0)
 			isClicked = true;
 		else
 			isClicked = false;
@@ -188,7 +188,7 @@ public class Vehicle_Selector : MonoBehaviour {
 		// IMGUI is laid out on a 414 by 736 reference screen and scaled to the real size.
 		rx = Screen.width/ 414f;
 		ry = Screen.height/ 736f;
-		GUI.matrix = Matrix4x4.TRS (new Vector3(0, 0, 0), Quaternion.identity, new Vector3(rx, ry, 1));
+		GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, new Vector3(rx, ry, 1));
 		if(Buying !=0)
 		{
 			GUI.color = new Color(1,1,1,0.5f);
@@ -459,7 +459,7 @@ public class Vehicle_Selector : MonoBehaviour {
 			{
 				if(this.transform.position.x > 0)
 				{
-					this.transform.position = new Vector3(0,0,0);
+					this.transform.position = Vector3.zero;
 					force = 0;
 				}
 				if(this.transform.position.x < -24)
